@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpawnPointTeamValue : MonoBehaviour
+{
+	public string team = string.Empty;
+}
