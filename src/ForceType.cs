@@ -1,0 +1,6 @@
+public enum ForceType
+{
+	FORCE,
+	TORQUE,
+	FORCE_TORQUE
+}
