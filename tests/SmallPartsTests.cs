@@ -8,6 +8,7 @@ public class SmallPartsTests
 	[Fact]
 	public void ResourceSpawnSpawnsAtOnceAndAgainAfterSpawnTime()
 	{
+		Game.Clear();
 		GameObject crate = Host.Prefab(new GameObject("crate") { tag = "ammoCrate" });
 		ResourceSpawn spawner = new GameObject("spawner").AddComponent<ResourceSpawn>();
 		spawner.objectToSpawn = crate;
