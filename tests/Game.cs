@@ -46,6 +46,12 @@ static class Game
 		return GameObject.FindGameObjectWithTag("Player");
 	}
 
+	// the scene's objects of that name
+	public static GameObject[] Named(string name)
+	{
+		return Host.objects.Where(g => g.name == name).ToArray();
+	}
+
 	public static bool Chat(string text)
 	{
 		return Host.labels.Any(l => l.Contains(text));
