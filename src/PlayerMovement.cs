@@ -65,5 +65,6 @@ public class PlayerMovement : MonoBehaviour {
 		
 		//set gravity variable
 		movement.y = verticalVelocity * Time.deltaTime;
+		cc.Move(movement);
 	}
 }

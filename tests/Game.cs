@@ -15,6 +15,7 @@ static class Game
 	// an empty scene for the small parts
 	public static void Clear()
 	{
+		Scenes.Register();
 		Host.scenes["Empty"] = () => { };
 		Load("Empty");
 	}
