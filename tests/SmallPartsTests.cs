@@ -68,8 +68,8 @@ public class SmallPartTests
 		Force force = body.gameObject.AddComponent<Force>();
 		force.forceType = type;
 		force.constantForce = constant;
-		force.forceVector = Vector3.up;
-		force.torqueVector = Vector3.up;
+		force.forceVector = new Vector3(0f, 1f, 0f);
+		force.torqueVector = new Vector3(0f, 1f, 0f);
 		Game.Run(0.3f);
 		Assert.Equal(-velocity, body.velocity.x, 4);
 		Assert.Equal(-spin, body.angularVelocity.x, 4);
