@@ -81,9 +81,9 @@ static class Program
 			}
 		}
 		Host.Frame(0.1f);
-		UILabel result = GameObject.FindGameObjectWithTag("UI").GetComponent<EndScreen>().winLossLabel;
-		Show(result.text);
-		GameObject.FindGameObjectWithTag("UI").GetComponent<EndScreen>().ReturnToTitle();
+		EndScreen end = GameObject.FindGameObjectWithTag("UI").GetComponent<EndScreen>();
+		Show(end.winLossLabel.text);
+		end.ReturnToTitle();
 		while (Application.loadedLevelName == "winLoss") Host.Frame(0.1f);
 		Show("back at the title");
 	}
