@@ -16,7 +16,7 @@ public class NetworkFXManager : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(pistolBulletAudioFX,startPos);
 		AudioSource.PlayClipAtPoint(pistolBulletRicochetAudioFX,endPos);
 		Instantiate(pistolBulletParticleDust,endPos,Quaternion.identity);		
-		Instantiate(pistolMuzzleFlash,mflashPos,Quaternion.identity);		
+		Instantiate(pistolMuzzleFlash,mflashPos,mflashRot);		
 	}
 	
 	[RPC] 

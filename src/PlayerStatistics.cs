@@ -151,8 +151,8 @@ public class PlayerStatistics : Photon.MonoBehaviour {
 			Destroy(other.gameObject);
 			if(photonView.isMine){
 				audio.PlayOneShot(healthPickupSound);
+				GetComponent<PhotonView>().RPC("Heal", PhotonTargets.All, 50f);			
 			}
-			GetComponent<PhotonView>().RPC("Heal", PhotonTargets.All, 50f);			
 		}
 	}
 }

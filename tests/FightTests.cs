@@ -138,6 +138,14 @@ public class FightTests
 		}
 		Host.Frame(0.1f);
 		Assert.Equal(Color.white, label.color);
+
+		// another client's copy of a player leaves the heal to its owner
+		Host.Frame(6f);
+		GameObject copy = PhotonNetwork.Instantiate("SWAT", Vector3.zero, Quaternion.identity, 0);
+		copy.GetComponent<PhotonView>().owner = new PhotonPlayer();
+		copy.GetComponent<PlayerStatistics>().health = 20f;
+		copy.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("healthPickup").GetComponent<Collider>());
+		Assert.Equal(20f, copy.GetComponent<PlayerStatistics>().health);
 	}
 
 	[Fact]
