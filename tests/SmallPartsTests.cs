@@ -24,10 +24,7 @@ public class SmallPartsTests
 		Host.Frame(0.15f);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("ammoCrate"));
 	}
-}
 
-public class SmallPartTests
-{
 	static T Make<T>() where T : Component, new()
 	{
 		return new GameObject(typeof(T).Name).AddComponent<T>();
