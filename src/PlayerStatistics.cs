@@ -102,10 +102,10 @@ public class PlayerStatistics : Photon.MonoBehaviour {
 			if(photonView.isMine){
 				GameObject ragdoll;
 				if(teamID == 0){
-					ragdoll = PhotonNetwork.Instantiate("Ragdoll_Soldier", transform.position, transform.rotation, 0) as GameObject;
+					ragdoll = PhotonNetwork.Instantiate("Ragdoll_Soldier", transform.position, transform.rotation, 0);
 				} else
 				{
-					ragdoll = PhotonNetwork.Instantiate("Ragdoll_SWAT", transform.position, transform.rotation, 0) as GameObject;
+					ragdoll = PhotonNetwork.Instantiate("Ragdoll_SWAT", transform.position, transform.rotation, 0);
 				}
 				ragdoll.GetComponent<KillCam>().enabled = true;
 				if(gameObject.tag == "Player"){
