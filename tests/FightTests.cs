@@ -143,9 +143,10 @@ public class FightTests
 		Host.Frame(6f);
 		GameObject copy = PhotonNetwork.Instantiate("SWAT", Vector3.zero, Quaternion.identity, 0);
 		copy.GetComponent<PhotonView>().owner = new PhotonPlayer();
-		copy.GetComponent<PlayerStatistics>().health = 20f;
-		copy.SendMessage("OnTriggerEnter", GameObject.FindGameObjectWithTag("healthPickup").GetComponent<Collider>());
-		Assert.Equal(20f, copy.GetComponent<PlayerStatistics>().health);
+		PlayerStatistics copyStats = copy.GetComponent<PlayerStatistics>();
+		copyStats.health = 20f;
+		copy.SendMessage("OnTriggerEnter", Game.Find<Collider>("healthPickup"));
+		Assert.Equal(20f, copyStats.health);
 	}
 
 	[Fact]
